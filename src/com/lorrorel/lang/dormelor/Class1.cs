@@ -1,0 +1,5 @@
+namespace dormelor.net
+{
+public class Class1 {
+}
+}
