@@ -11,6 +11,8 @@ bool eq(Atom x);
 
 bool nullp();
 
+object eval(Environment e);
+
 }
 
 }

@@ -14,6 +14,11 @@ namespace com.lorrorel.lang.dormelor
 	[com.ms.vjsharp.cor.JavaFlags(32)]
 	public partial class Environment:ICloneable
 	{
+	  /* Dictionaries (Hashtable) of local variables, innermost last */
+	  public Vector dics;
+	  /* Stands for Java's null bound to a symbol (Macro.bindlist stores it too) */
+	  public const System.String JAVANULL = "*JAVANULL*";
+
 	  /* Default Constructor */
 	  [com.ms.vjsharp.cor.JavaFlags(0)]
 	  public Environment()
@@ -164,6 +169,11 @@ namespace com.lorrorel.lang.dormelor
 		}
 		else
 		  return SAtom.nil;
+	  }
+
+	  public virtual System.Object Clone()
+	  {
+		return MemberwiseClone();
 	  }
 	}
 }

@@ -121,6 +121,7 @@ public sealed partial class ListIter
 
 	public abstract partial class cb
 	{
+		public Environment env;
 		public Object arg;
 		public Object result;
 
@@ -147,8 +148,8 @@ public class LambdaArg
 {
 	public const String AUXSTR="&aux";
 	public const String RESTSTR="&rest";
-	public static SAtom aux;
-	public static SAtom rest;
+	public static SAtom aux=SAtom.getSAtom(AUXSTR);
+	public static SAtom rest=SAtom.getSAtom(RESTSTR);
 }
 
 public partial class Macro
@@ -159,6 +160,7 @@ public partial class Macro
 	public int minargs;
 	public int maxargs;
 	public Object body;
+	public Environment ec; // closure's variables (Lambda)
 	public Macro(Environment ev,Object a,Object b)
 	{ ec=null;
 
@@ -194,7 +196,7 @@ public partial class Macro
 				continue;
 			} else if (ol[i] == LambdaArg.rest) {
 				newarg.put(ol[i+1],o);
-				i +=2;
+				i +=1;
 				continue;
 			} else {
 				Object v;
@@ -229,6 +231,7 @@ public partial class MLThread : Runnable
 	public Object o; // Lisp object eval'd
 	public Object result; // this may be null
 	public bool finished=false;
+	public Environment e;
 	
 	public MLThread(Environment e0, Object o0) {
 		e=e0;
@@ -236,6 +239,11 @@ public partial class MLThread : Runnable
 	}
 
 
+
+	public virtual void run() {
+		result=Eval.eval(o,e);
+		finished=true;
+	}
 
 	public virtual bool isFinished() {
 		return finished;

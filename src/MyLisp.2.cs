@@ -11,10 +11,11 @@ namespace com.lorrorel.lang.dormelor
 	  public static System.String	INITLSP;
 	  public GetOpt opt;
 	  public Sreader sr;
+	  public Environment env;
 
 	  /* main ___________________________________________________ */
 	  [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/Exception;")]
-	  public static void  main(System.String[]s)
+	  public static void  Main(System.String[]s)
 	  {
 		MyLisp l = new MyLisp(s);
 		l.run();
@@ -65,6 +66,23 @@ namespace com.lorrorel.lang.dormelor
 		catch (java.io.FileNotFoundException)
 		{
 		  java.lang.System.@out.println(INITLSP + " Not Found.");
+		}
+	  }
+
+	  /* Read-Eval-Print loop until the end of input *____ */
+	  public virtual void  toplevel()
+	  {
+		while (sr.st.nextToken() != StreamTokenizer.TT_EOF)
+		{
+		  sr.st.pushBack();
+		  try
+		  {
+			java.lang.System.@out.println(Sexpr.toStr(Eval.eval(sr.read(), env)));
+		  }
+		  catch (System.Exception e)
+		  {
+			java.lang.System.@out.println(e.Message);
+		  }
 		}
 	  }
 	}

@@ -26,6 +26,15 @@ public static SAtom bquote;
 public static Hashtable h = new Hashtable
     (GLOBALENTRIES);
 
+static SAtom(){
+  nil = getSAtom(NILSTR);
+  t = getSAtom(TSTR);
+  comma = getSAtom(COMMASTR);
+  commaat = getSAtom(COMMAATSTR);
+  quote = getSAtom(QUOTESTR);
+  bquote = getSAtom(BQSTR);
+}
+
 [JavaFlags(0)]
 public object prop;
 [JavaFlags(0)]

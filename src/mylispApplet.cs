@@ -1,17 +1,19 @@
 using java.awt;
 using java.applet;
 using java.lang;
+using java.awt.@event;
 
 using com.lorrorel.lang.dormelor; 
 
 namespace com.lorrorel.lang.dormelor
 {
-public partial class mylispApplet : Applet
+public partial class mylispApplet : Applet, ActionListener
 {
 	public Label title;
 	public TextArea text;
 	public TextField commandLine;
 	public Button evalButton;
+	public Environment env;
 
 	public override void init() 
 	{
@@ -39,6 +41,27 @@ public partial class mylispApplet : Applet
 		add(output);
 		add(input);
 		initlsp();
+	}
+
+	/* Set up the interpreter as MyLisp.init does; Eval evaluates the field */
+	public virtual void initlsp()
+	{
+		MyLisp l = new MyLisp(new string[0]);
+		l.init();
+		env = l.env;
+		evalButton.addActionListener(this);
+	}
+
+	public virtual void actionPerformed(ActionEvent ae)
+	{
+		try
+		{
+			text.append(Sexpr.toStr(Evalutil.Evalstring(commandLine.getText(), env)) + "\n");
+		}
+		catch (System.Exception e)
+		{
+			text.append(e.Message + "\n");
+		}
 	}
 }
 }

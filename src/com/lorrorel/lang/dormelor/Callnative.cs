@@ -128,9 +128,33 @@ public sealed partial class Callnative : LispFunction
 	}
 /* ---- $WCMethod.M ------ */
 
+	/* (util args...) in env: util is a function or a symbol, a string names it */
+	private static void
+	callutil(object util, Environment env, object args)
+	{
+		object f=(util is string)?SAtom.getSAtom((string)util):util;
+		try{
+			Eval.eval(new Cons(f,args),env);
+		}catch(System.Exception ex){
+			java.lang.System.@out.println(ex.Message);
+		}
+	}
+
+	/* Java objects don't evaluate: quote them */
+	private static Cons
+	quoted(object o)
+	{
+		return new Cons(new Cons(SAtom.quote,new Cons(o,SAtom.nil)),SAtom.nil);
+	}
+
 	public partial class myActionListener : ActionListener
 	{
 		public readonly object util;
+		public Environment q;
+		public virtual void actionPerformed(ActionEvent ae)
+		{
+			callutil(util,q,quoted(ae));
+		}
 		public myActionListener(object util, Environment env)
 		{
 			this.util=util;
@@ -141,6 +165,11 @@ public sealed partial class Callnative : LispFunction
 	public partial class myKeyListener : KeyListener
 	{
 		public readonly object util;
+		public Environment w;
+		public virtual void keyaction(int kind, KeyEvent ke)
+		{
+			callutil(util,w,new Cons(new java.lang.Double(kind),quoted(ke)));
+		}
 		public virtual void keyPressed(KeyEvent ke)
 		{
 			keyaction(1,ke);

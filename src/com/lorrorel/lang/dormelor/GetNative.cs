@@ -10,6 +10,17 @@ public class GetNative
 	public static java.lang.Class LispFuncInterface=null;
 	public static java.lang.Class[] LispFuncMarg=null;
 	public const string CONSTRUCTOR="new";
+
+	//bind symbol import to Import
+	public static void
+	bindimport(){
+		LispFuncMarg=new java.lang.Class[LISPFUNCMARG.Length];
+		for(int i=0;i<LISPFUNCMARG.Length;i++){
+			LispFuncMarg[i]=java.lang.Class.forName(LISPFUNCMARG[i]);
+		}
+		Method m=java.lang.Class.forName("com.lorrorel.lang.dormelor.GetNative").getMethod(IMPORTSTR,LispFuncMarg);
+		SAtom.getSAtom(IMPORTSTR).setGlobal(new NativeFunction(m));
+	}
 /* ---- $WCMethod.m ------ */
 	//[syntax]
 	/**

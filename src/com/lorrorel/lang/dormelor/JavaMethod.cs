@@ -32,6 +32,22 @@ public class JavaMethod
 		}
 		m[nmethods++]=x;
 	}
+	//a = (target . args): call the first method that takes the evaluated args
+	public virtual object eval(object a,Environment e){
+		Cons c=Evalutil.mustbecons("JavaMethod :",a);
+		object[] args=Evalutil.listtoarg(Evalutil.evalall(-1,-1,c.cdr,e));
+		for(int i=0;i<nmethods;i++){
+			try{
+				object r=m[i].invoke(c.car,args);
+				pull1st(i);
+				return r;
+			}catch(java.lang.IllegalArgumentException){
+			}catch(InvocationTargetException ex){
+				throw (java.lang.Exception)ex.getTargetException();
+			}
+		}
+		throw new EvalException("JavaMethod : no method takes these arguments");
+	}
 	public virtual void pull1st(int index){
 		if(index>=nmethods){return;}
 		Method tmp;

@@ -1,0 +1,2 @@
+(import "com.lorrorel.lang.dormelor.Primitive")
+(import "com.lorrorel.lang.dormelor.Callnative")
