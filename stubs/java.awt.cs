@@ -96,7 +96,7 @@ namespace java.awt
 
 		public void addActionListener(@event.ActionListener l)
 		{
-			control.Click += (sender, e) => l.actionPerformed(new @event.ActionEvent(this));
+			control.Click += (sender, e) => l.actionPerformed(new @event.ActionEvent());
 		}
 	}
 
@@ -145,12 +145,6 @@ namespace java.awt.@event
 {
 	public class ActionEvent
 	{
-		public readonly object source;
-
-		public ActionEvent(object source)
-		{
-			this.source = source;
-		}
 	}
 
 	public class KeyEvent

@@ -4,12 +4,7 @@ using System.Text;
 
 namespace java.io
 {
-	public class IOException : java.lang.Exception
-	{
-		public IOException(string message) : base(message) { }
-	}
-
-	public class FileNotFoundException : IOException
+	public class FileNotFoundException : java.lang.Exception
 	{
 		public FileNotFoundException(string message) : base(message) { }
 	}
@@ -95,7 +90,6 @@ namespace java.io
 	public class StreamTokenizer
 	{
 		public const int TT_EOF = -1;
-		public const int TT_EOL = '\n';
 		public const int TT_NUMBER = -2;
 		public const int TT_WORD = -3;
 		const int TT_NOTHING = -4;
