@@ -100,10 +100,12 @@ namespace java.awt
 		}
 	}
 
+	// As wide as that many digits in the control's font.
 	public class TextComponent : Component
 	{
-		protected TextComponent(TextBox t) : base(t)
+		protected TextComponent(TextBox t, int columns) : base(t)
 		{
+			control.Width = TextRenderer.MeasureText(new string('0', columns), control.Font).Width;
 		}
 
 		public string getText()
@@ -117,20 +119,18 @@ namespace java.awt
 		}
 	}
 
-	// As wide as that many digits in the control's font; rows as high as a line.
 	public class TextField : TextComponent
 	{
-		public TextField(int columns) : base(new TextBox())
+		public TextField(int columns) : base(new TextBox(), columns)
 		{
-			control.Width = TextRenderer.MeasureText(new string('0', columns), control.Font).Width;
 		}
 	}
 
 	public class TextArea : TextComponent
 	{
-		public TextArea(int rows, int columns) : base(new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical })
+		// Rows as high as a line.
+		public TextArea(int rows, int columns) : base(new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }, columns)
 		{
-			control.Width = TextRenderer.MeasureText(new string('0', columns), control.Font).Width;
 			control.Height = rows * control.Font.Height;
 		}
 
