@@ -173,7 +173,7 @@ public partial class Macro
 			if(arg[i] == LambdaArg.aux) {
 				break;
 			} else if (arg[i] == LambdaArg.rest) {
-				minargs=i+1;
+				minargs=i;
 				maxargs=-1;
 				break;
 			} else {
@@ -241,8 +241,11 @@ public partial class MLThread : Runnable
 
 
 	public virtual void run() {
-		result=Eval.eval(o,e);
-		finished=true;
+		try {
+			result=Eval.eval(o,e);
+		} finally {
+			finished=true;
+		}
 	}
 
 	public virtual bool isFinished() {

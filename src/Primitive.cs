@@ -56,7 +56,7 @@ private static Object _backquote(Environment e,Object o){
       Object d1 = ((Cons)d).car;
       if(d1 is Cons && ((Cons)d1).car == SAtom.commaat){
         Cons d2 = Evalutil.mustbecons("backquote-atmark :",((Cons)d1).cdr);
-        return new Cons(_backquote(e,a),com.lorrorel.lang.dormelor.Eval.eval(d2.car,e));
+        return new Cons(_backquote(e,a),_append(com.lorrorel.lang.dormelor.Eval.eval(d2.car,e),_backquote(e,((Cons)d).cdr)));
       }
     }
     if(a == SAtom.comma){

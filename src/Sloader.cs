@@ -16,10 +16,7 @@ public static object load(Environment env,string name){
   }
 
   object result = SAtom.nil;
-  while(sr.ready()){
-    if(sr.st.nextToken() == StreamTokenizer.TT_EOF){
-      break;
-    }
+  while(sr.st.nextToken() != StreamTokenizer.TT_EOF){
     sr.st.pushBack();
     object o = sr.read();
     result = Eval.eval(o,env);

@@ -96,10 +96,10 @@ public class LispTests
 	[Fact]
 	public void FunctionsAndMacros()
 	{
-		Assert.Equal(new[] { "f", "(y . x)", "mk", "q", "(2.0 3.0)", "k", "nil", "m", "a", "b", "(a b c)", "(a b c)", "((cons b a))" },
+		Assert.Equal(new[] { "f", "(y . x)", "mk", "q", "(2.0 3.0)", "nil", "k", "nil", "m", "a", "b", "(a b c)", "(a b c d)", "((cons b a))" },
 			Repl("(define f (lambda (a b) (cons b a))) (f 'x 'y) (define mk (lambda (n) (lambda () n))) ((mk 'q))"
-				+ " ((lambda (a &rest r) r) 1 2 3) ((lambda (a &aux tmp) (setq tmp a) tmp) 'k) ((lambda (a &rest r &aux tmp) tmp) 1 2)"
-				+ " (define m (macro (x) (list 'car x))) (m '(a b)) (setq v 'b) `(a ,v c) `(a ,@(list 'b 'c)) (funcbody f)"));
+				+ " ((lambda (a &rest r) r) 1 2 3) ((lambda (a &rest r) r) 1) ((lambda (a &aux tmp) (setq tmp a) tmp) 'k) ((lambda (a &rest r &aux tmp) tmp) 1 2)"
+				+ " (define m (macro (x) (list 'car x))) (m '(a b)) (setq v 'b) `(a ,v c) `(a ,@(list 'b 'c) d) (funcbody f)"));
 	}
 
 	[Fact]
@@ -125,9 +125,10 @@ public class LispTests
 	[Fact]
 	public void Spawn()
 	{
-		Assert.Equal(new[] { "#<javaobject : False>", "t", "done", "sleep : not a Number" },
+		Assert.Equal(new[] { "#<javaobject : False>", "t", "done", "sleep : not a Number", "nil", "t", "#<javaobject : True>" },
 			Repl("(setq th (spawn (progn (sleep 300) 'done))) (import \"com.lorrorel.lang.dormelor.MLThread\")"
-				+ " (th \"isFinished\") (sleep 600) (th \"getResult\") (sleep 'a)").Skip(2));
+				+ " (th \"isFinished\") (sleep 600) (th \"getResult\") (sleep 'a)"
+				+ " (null (setq bad (spawn (car 'a)))) (sleep 300) (bad \"isFinished\")").Skip(2));
 	}
 
 	[Fact]
