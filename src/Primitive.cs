@@ -197,7 +197,7 @@ public static Object Print(Environment e,Object o){
       java.lang.System.@out.print(Sexpr.toStr(com.lorrorel.lang.dormelor.Eval.eval(r,env))+" ");
       return true;
     }
-    public PrimitivePrint(Environment dummy0):base(dummy0){
+    public PrimitivePrint(Environment e):base(e){
     }
   }
 
@@ -226,7 +226,7 @@ public static Object Cond(Environment e,Object o){
 	return true;
       }
     }
-    public PrimitiveCond(Environment dummy0):base(dummy0){
+    public PrimitiveCond(Environment e):base(e){
     }
   }
 
@@ -247,7 +247,7 @@ public static Object Reverse(Environment e,Object o){
       result = new Cons(r,result);
       return true;
     }
-    public PrimitiveReverse(Environment dummy0):base(dummy0){
+    public PrimitiveReverse(Environment e):base(e){
     }
   }
 
@@ -343,7 +343,7 @@ public static Object Mapcar(Environment e,Object o){
       last = a;
       return true;
     }
-    public PrimitiveMapcar(Environment dummy0,Object dummy1):base(dummy0,dummy1){
+    public PrimitiveMapcar(Environment e,Object form):base(e,form){
     }
   }
 

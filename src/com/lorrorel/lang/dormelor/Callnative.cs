@@ -150,25 +150,25 @@ public sealed partial class Callnative : LispFunction
 	public partial class myActionListener : ActionListener
 	{
 		public readonly object util;
-		public Environment q;
+		public Environment env;
 		public virtual void actionPerformed(ActionEvent ae)
 		{
-			callutil(util,q,quoted(ae));
+			callutil(util,env,quoted(ae));
 		}
 		public myActionListener(object util, Environment env)
 		{
 			this.util=util;
-			q=env;
+			this.env=env;
 		}
 	}
 
 	public partial class myKeyListener : KeyListener
 	{
 		public readonly object util;
-		public Environment w;
+		public Environment env;
 		public virtual void keyaction(int kind, KeyEvent ke)
 		{
-			callutil(util,w,new Cons(new java.lang.Double(kind),quoted(ke)));
+			callutil(util,env,new Cons(new java.lang.Double(kind),quoted(ke)));
 		}
 		public virtual void keyPressed(KeyEvent ke)
 		{
@@ -185,7 +185,7 @@ public sealed partial class Callnative : LispFunction
 		public myKeyListener(object util, Environment env)
 		{
 			this.util=util;
-			w=env;
+			this.env=env;
 		}
 	}
 }
