@@ -96,7 +96,7 @@ namespace com.lorrorel.lang.dormelor
 	  {
 		System.Object m = null;
 		
-		for (int i = dics.size() - 1; m == null && i >= 0; i += -1)
+		for (int i = dics.size() - 1; m == null && i >= 0; i--)
 		  m = ((Hashtable) dics.elementAt(i)).get(s);
 		if (m == null)
 		  m = s.getGlobal();
@@ -117,7 +117,7 @@ namespace com.lorrorel.lang.dormelor
 		  Hashtable h;
 		  
 		  int i = dics.size() - 1;
-		  for (; i >= 0; i += -1)
+		  for (; i >= 0; i--)
 		  {
 			h = (Hashtable) (dics.elementAt(i));
 			if (h.containsKey(s))
@@ -135,9 +135,7 @@ namespace com.lorrorel.lang.dormelor
 	  [com.ms.vjsharp.cor.JavaFlags(0)]
 	  public virtual void  printDics()
 	  {
-		Environment e = this;
-		
-		java.lang.System.@out.println(Sexpr.toStr(e.getlist(dics.elements())));
+		java.lang.System.@out.println(Sexpr.toStr(getlist(dics.elements())));
 		
 		java.lang.System.@out.println("-------------------------------------");
 	  }

@@ -207,7 +207,7 @@ public partial class Macro
 				} else {
 					v=SAtom.nil;
 				}
-				newarg.put(ol[i], v!=null?v:"*JAVANULL*");
+				newarg.put(ol[i], v!=null?v:Environment.JAVANULL);
 			}
 		}
 		return newarg;

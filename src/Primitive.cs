@@ -20,8 +20,7 @@ public static Object Cons(Environment e,Object o){
 [JavaThrownExceptions("1;java/lang/Exception;")]
 public static Object List(Environment e,Object o){
   ListIter i = new ListIter(o);
-  Object l = i.getRestEval("list",e);
-  return l;
+  return i.getRestEval("list",e);
 }
 
 [JavaThrownExceptions("1;com/lorrorel/lang/dormelor/EvalException;")]
@@ -43,8 +42,7 @@ public static Object Append(Environment e,Object o){
 
 [JavaThrownExceptions("1;com/lorrorel/lang/dormelor/EvalException;")]
 public static Object Quote(Environment e,Object o){
-  Object f = Evalutil.getarg1("quote :",o);
-  return f;
+  return Evalutil.getarg1("quote :",o);
 }
 
 [JavaThrownExceptions("1;java/lang/Exception;")]
@@ -267,7 +265,7 @@ private static bool _equal(Object x,Object y){
     }
   }
   else if(x is String && y is String){
-    return com.ms.vjsharp.lang.StringImpl.equals((String)x,(Object)(String)y);
+    return com.ms.vjsharp.lang.StringImpl.equals((String)x,y);
   }
   return false;
 }

@@ -6,7 +6,7 @@ using java.io;
 namespace com.lorrorel.lang.dormelor{
 public class Sreader{
 [JavaFlags(24)]
-public const int COMMENTCHAR = 59;
+public const int COMMENTCHAR = ';';
 [JavaFlags(24)]
 public const int DOTCHAR = '.';
 [JavaFlags(24)]

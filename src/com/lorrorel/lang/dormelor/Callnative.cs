@@ -120,7 +120,7 @@ public sealed partial class Callnative : LispFunction
 	{
 		o=Eval.eval(Evalutil.getarg1("sleep :",o),e);
 		if( o is java.lang.Number){
-			java.lang.Thread.sleep((long)((java.lang.Number)o).intValue());
+			java.lang.Thread.sleep(((java.lang.Number)o).intValue());
 			return SAtom.t;
 		}else{
 			throw new EvalException("sleep : not a Number");

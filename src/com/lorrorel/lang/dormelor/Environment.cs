@@ -180,8 +180,7 @@ namespace com.lorrorel.lang.dormelor
 		[JavaFlags(0)]
 		public virtual void  printDics()
 		{
-			Environment pa = this;
-			System.Console.Out.WriteLine(Sexpr.toStr(pa.getlist(dics.elements())));
+			System.Console.Out.WriteLine(Sexpr.toStr(getlist(dics.elements())));
 			System.Console.Out.WriteLine("-------------------------------------");
 		}
 		
@@ -189,16 +188,14 @@ namespace com.lorrorel.lang.dormelor
 		///</summary>
 		public virtual System.Object toalist()
 		{
-			Environment pa = this;
-			return pa.getlist(dics.elements());
+			return getlist(dics.elements());
 		}
 		private System.Object getlist(Enumeration e)
 		{
-			Environment pa = this;
 			if (e.hasMoreElements())
 			{
 				Hashtable h = (Hashtable) e.nextElement();
-				return new Cons(getdicalist(h, h.keys()), pa.getlist(e));
+				return new Cons(getdicalist(h, h.keys()), getlist(e));
 			}
 			return SAtom.nil;
 		}

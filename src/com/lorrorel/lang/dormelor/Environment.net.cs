@@ -116,24 +116,21 @@ namespace com.lorrorel.lang.dormelor
 
     public virtual void printDics()
     {
-      Environment e = this;
-      System.Console.WriteLine(Sexpr.toStr(e.getlist(dics.elements())));
+      System.Console.WriteLine(Sexpr.toStr(getlist(dics.elements())));
       System.Console.WriteLine("-------------------------------------");
     }
 
     public virtual Object toalist()
     {
-      Environment e = this;
-      return e.getlist(dics.elements());
+      return getlist(dics.elements());
     }
 
     private Object getlist(Enumeration e)
     {
-      Environment env = this;
       if(e.hasMoreElements())
       {
 		Hashtable hs = (Hashtable)e.nextElement();
-		return new Cons(Environment.getdicalist(hs,hs.keys()),env.getlist(e));
+		return new Cons(getdicalist(hs,hs.keys()),getlist(e));
       }
       else
 		return SAtom.nil;
@@ -144,7 +141,7 @@ namespace com.lorrorel.lang.dormelor
       if(e.hasMoreElements())
       {
 		Object ret = e.nextElement();
-		return new Cons(new Cons(ret,h.get(ret)),Environment.getdicalist(h,e));
+		return new Cons(new Cons(ret,h.get(ret)),getdicalist(h,e));
       }
       else
 		return SAtom.nil;

@@ -60,7 +60,7 @@ public class Eval {
 			Cons c=(Cons)cdr;
 			if( c.car is string )
 			{
-				string cln=com.ms.vjsharp.lang.ObjectImpl.getClass(car).getName()+"."+(string)c.car;
+				string cln=com.ms.vjsharp.lang.ObjectImpl.getClass(car).getName()+"."+c.car;
 				object m=SAtom.getSAtom(cln).eval(e);
 				if( m is JavaMethod)
 				{

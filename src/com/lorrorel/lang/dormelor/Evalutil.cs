@@ -85,11 +85,11 @@ public class Evalutil {
 			throw new EvalException("evalall : Too few argument (At least "+minargs+" needs)");}
 		if( i>0 ){
 			Enumeration ev=args.elements();
-			ret= new Cons(Eval.eval((object)ev.nextElement(),e),SAtom.nil);
+			ret= new Cons(Eval.eval(ev.nextElement(),e),SAtom.nil);
 			Cons cns=(Cons)ret;
 			while( ev.hasMoreElements() )
 			{
-				Cons t=new Cons(Eval.eval((object)ev.nextElement(),e),SAtom.nil);
+				Cons t=new Cons(Eval.eval(ev.nextElement(),e),SAtom.nil);
 				cns.cdr=t;
 				cns=t;
 			}

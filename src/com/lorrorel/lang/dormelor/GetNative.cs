@@ -47,7 +47,7 @@ public class GetNative
 				return false;
 			}
 			for(int i=0;i<LispFuncMarg.Length;i++){
-				if( (object)cls[i]!=(object)LispFuncMarg[i] ){
+				if( cls[i]!=LispFuncMarg[i] ){
 					return false;
 				}
 			}
@@ -59,11 +59,11 @@ public class GetNative
 	public static bool
 	islispfuncclass(java.lang.Class c){
 		java.lang.Class[] cs=c.getInterfaces();
-		if((object)LispFuncInterface==null){
+		if(LispFuncInterface==null){
 			LispFuncInterface=java.lang.Class.forName(LISPFUNCINTERF);
 		}
 		for(int i=0;i<cs.Length;i++){
-			if((object)cs[i]==(object)LispFuncInterface){
+			if(cs[i]==LispFuncInterface){
 				return true;
 			}
 		}

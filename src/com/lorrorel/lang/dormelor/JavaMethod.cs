@@ -18,7 +18,7 @@ public class JavaMethod
 	}
 	public virtual void addMethod(Method x){
 		for(int i=0;i<m.Length;i++){
-			if( (object)m[i]==(object)x ){
+			if( m[i]==x ){
 				return;
 			}
 		}
